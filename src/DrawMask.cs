@@ -1,0 +1,185 @@
+using UnityEngine;
+
+/// <summary>
+/// Erases a round brush along the drag path, filling the circle with the brush texture's pixels at
+/// the same coordinates, and raises the brush centre by the tool's height.
+/// </summary>
+public class DrawMask : MonoBehaviour
+{
+    /// <summary>
+    /// 用于显示擦拭的图片
+    /// </summary>
+    public SpriteRenderer sr;
+    /// <summary>
+    /// 用于擦拭的笔刷
+    /// </summary>
+    public SpriteRenderer brushTexture;
+    /// <summary>
+    /// 目标精灵的图像
+    /// </summary>
+    private Texture2D tex;
+    /// <summary>
+    /// 笔刷精灵的图像
+    /// </summary>
+    private Texture2D bTex;
+    /// <summary>
+    /// 笔刷的颜色值
+    /// </summary>
+    private Color[][] brush;
+    /// <summary>
+    /// 是否连续绘图
+    /// </summary>
+    public bool continuous;
+
+    private Color[] cc;
+    private Color[] c;
+    private Vector3 prevPosition = new Vector3();
+    private Vector3 curPosition = new Vector3();
+    private Vector3 transition = new Vector3();
+    /// <summary>
+    /// 德尔塔值,只有变化的量大于此值才会重绘,用于控制绘图频度
+    /// </summary>
+    public float delta = 20.0f;
+    /// <summary>
+    /// 一次擦拭大小
+    /// </summary>
+    public int brushSize = 50;
+    public MSprite tool;
+    private Color[] curr;
+    // Use this for initialization
+    void Start()
+    {
+        //获取目标精灵的图像
+        tex = sr.sprite.texture;
+        //获取笔刷精灵的图像
+        bTex = brushTexture.sprite.texture;
+    }
+
+    void OnMouseDown()
+    {
+        //记录鼠标左键按下时的坐标
+        Vector3 v = MouseToGameObject(Input.mousePosition,sr,tex);
+        curPosition.x = v.x;
+        curPosition.y = v.y;
+
+        prevPosition.x = v.x;
+        prevPosition.y = v.y;
+
+    }
+
+    private Vector3 MouseToGameObject(Vector3 mouse, SpriteRenderer sr, Texture2D tx)
+    {
+        Vector3 a = Camera.main.ScreenToWorldPoint(mouse);
+
+        a = sr.transform.worldToLocalMatrix.MultiplyPoint(a);
+
+        a.z = 0;
+
+        // Local units become texture pixels at 100 per unit, then shift by half the size so (0,0)
+        // is the bottom-left corner; local x 1.0 on a 512-wide texture gives 356.
+        a.x *= 100;
+        a.y *= 100;
+        a.x += tx.width*.5f;
+        a.y += tx.height*.5f;
+        return a;
+    }
+
+    void OnMouseUp()
+    {
+        draw();
+    }
+
+    void OnMouseDrag()
+    {
+        Vector3 v = MouseToGameObject(Input.mousePosition,sr,tex);
+        curPosition.x = v.x;
+        curPosition.y = v.y;
+        transition = curPosition - prevPosition;
+        // prevPosition moves only after a draw, so small moves add up until together they pass
+        // delta.
+        if (transition.magnitude > delta)
+        {
+            draw();
+            prevPosition = curPosition;
+        }
+    }
+    private void draw()
+    {
+        if (continuous)
+        {
+            // Steps one pixel along the longer axis and interpolates the other, so the stroke has
+            // no gaps; transition.x cannot be zero here because its size exceeds that of
+            // transition.y.
+            if (Mathf.Abs(transition.x) > Mathf.Abs(transition.y))
+                if (prevPosition.x < curPosition.x)
+                    for (int v1 = (int)prevPosition.x; v1 <= curPosition.x; v1++)
+                    {
+                        float i = (v1 - prevPosition.x) / transition.x;
+                        int h = (int)(prevPosition.y + i * transition.y);
+                        drawBrush(v1, h);
+                    }
+                else
+                    for (int v1 = (int)prevPosition.x; v1 >= curPosition.x; v1--)
+                    {
+                        float i = (v1 - prevPosition.x) / transition.x;
+                        int h = (int)(prevPosition.y + i * transition.y);
+                        drawBrush(v1, h);
+                    }
+            else if (prevPosition.y < curPosition.y)
+                for (int v2 = (int)prevPosition.y; v2 <= curPosition.y; v2++)
+                {
+                    float i = (v2 - prevPosition.y) / transition.y;
+                    int h = (int)(prevPosition.x + i * transition.x);
+                    drawBrush(h, v2);
+                }
+            else
+                for (int v2 = (int)prevPosition.y; v2 >= curPosition.y; v2--)
+                {
+                    float i = (v2 - prevPosition.y) / transition.y;
+                    int h = (int)(prevPosition.x + i * transition.x);
+                    drawBrush(h, v2);
+                }
+        }
+        else
+        {
+            drawBrush((int)curPosition.x, (int)curPosition.y);
+        }
+        sr.sprite.texture.Apply(false);
+    }
+    private void drawBrush(int x, int y)
+    {
+        // Raises the centre by tool.height*50 less half the brush; height 2 and brushSize 50 give
+        // 75 pixels.
+        y += (int)(tool.height*50-brushSize*.5f);
+        int r = (int)(brushSize * .5f);
+        int startx = Mathf.Min(Mathf.Max(x-r,0),bTex.width);
+        int starty = Mathf.Min(Mathf.Max(y-r,0),bTex.height);
+        int width = Mathf.Min(Mathf.Min(brushSize,tex.width-startx),x-startx+r);
+        int height = Mathf.Min(Mathf.Min(brushSize,tex.height-starty),y-starty+r);
+		int u = startx-x+r;
+        int v = starty-y+r;
+
+        if(width >0 && height > 0)
+        {
+            c = bTex.GetPixels(startx, starty, width, height);
+            curr = tex.GetPixels(startx,starty, width, height);
+            int k,m;
+            for (int i = 0; i < height; i++)
+            {
+                for (int j = 0; j < width; j++)
+                {
+					k = i+v;
+					m = j+u;
+					// Same as (m-r)² + (k-r)² > r²: pixels outside the circle keep the picture,
+					// pixels inside take the brush.
+					if(m*m + k*k -2*r*(k+m) + r*r>0){
+						c[i * width + j] = curr[i * width + j];
+					}
+                }
+            }
+			tex.SetPixels(startx, starty, width, height, c);
+        }
+        curr = null;
+        c = null;
+    }
+}

@@ -1,0 +1,189 @@
+using UnityEngine;
+
+/// <summary>
+/// Paints opaque black in a round brush along the drag path, but only while
+/// MHelper.instance.flagDrawAtPhoto is set.
+/// </summary>
+public class DrawPhoto : MonoBehaviour
+{
+    /// <summary>
+    /// 用于显示擦拭的图片
+    /// </summary>
+    public SpriteRenderer sr;
+    /// <summary>
+    /// 用于擦拭的笔刷
+    /// </summary>
+    public SpriteRenderer brushTexture;
+    /// <summary>
+    /// 目标精灵的图像
+    /// </summary>
+    private Texture2D tex;
+    /// <summary>
+    /// 笔刷精灵的图像
+    /// </summary>
+    private Texture2D bTex;
+    /// <summary>
+    /// 笔刷的颜色值
+    /// </summary>
+    private Color[][] brush;
+    /// <summary>
+    /// 是否连续绘图
+    /// </summary>
+    public bool continuous;
+
+    private Color[] cc;
+    private Color[] c;
+    private Vector3 prevPosition = new Vector3();
+    private Vector3 curPosition = new Vector3();
+    private Vector3 transition = new Vector3();
+    /// <summary>
+    /// 德尔塔值,只有变化的量大于此值才会重绘,用于控制绘图频度
+    /// </summary>
+    public float delta = 20.0f;
+    /// <summary>
+    /// 一次擦拭大小
+    /// </summary>
+    public int brushSize = 50;
+    private Color[] curr;
+    // Use this for initialization
+    void Start()
+    {
+        //获取目标精灵的图像
+        tex = sr.sprite.texture;
+        //获取笔刷精灵的图像
+        bTex = brushTexture.sprite.texture;
+    }
+
+    void OnMouseDown()
+    {
+        //记录鼠标左键按下时的坐标
+        Vector3 v = MouseToGameObject(Input.mousePosition,sr,tex);
+        curPosition.x = v.x;
+        curPosition.y = v.y;
+
+        prevPosition.x = v.x;
+        prevPosition.y = v.y;
+
+    }
+
+    private Vector3 MouseToGameObject(Vector3 mouse, SpriteRenderer sr, Texture2D tx)
+    {
+        // Input.mousePosition has z 0, so only an orthographic camera gives a usable x and y here.
+        Vector3 a = Camera.main.ScreenToWorldPoint(mouse);
+
+        a = sr.transform.worldToLocalMatrix.MultiplyPoint(a);
+
+        a.z = 0;
+
+        a.x *= 100;
+        a.y *= 100;
+        a.x += tx.width*.5f;
+        a.y += tx.height*.5f;
+        return a;
+    }
+
+    void OnMouseUp()
+    {
+        draw();
+    }
+
+    void OnMouseDrag()
+    {
+        Vector3 v = MouseToGameObject(Input.mousePosition, sr, tex);
+        curPosition.x = v.x;
+        curPosition.y = v.y;
+        transition = curPosition - prevPosition;
+        // Moves shorter than delta texture pixels draw nothing and keep adding up, since
+        // prevPosition stays put until a draw.
+        if (transition.magnitude > delta)
+        {
+            draw();
+            prevPosition = curPosition;
+        }
+    }
+    private void draw()
+    {
+        if (continuous)
+        {
+            if (Mathf.Abs(transition.x) > Mathf.Abs(transition.y))
+                if (prevPosition.x < curPosition.x)
+                    for (int v1 = (int)prevPosition.x; v1 <= curPosition.x; v1++)
+                    {
+                        float i = (v1 - prevPosition.x) / transition.x;
+                        int h = (int)(prevPosition.y + i * transition.y);
+                        drawBrush(v1, h);
+                    }
+                else
+                    for (int v1 = (int)prevPosition.x; v1 >= curPosition.x; v1--)
+                    {
+                        float i = (v1 - prevPosition.x) / transition.x;
+                        int h = (int)(prevPosition.y + i * transition.y);
+                        drawBrush(v1, h);
+                    }
+            else if (prevPosition.y < curPosition.y)
+                for (int v2 = (int)prevPosition.y; v2 <= curPosition.y; v2++)
+                {
+                    float i = (v2 - prevPosition.y) / transition.y;
+                    int h = (int)(prevPosition.x + i * transition.x);
+                    drawBrush(h, v2);
+                }
+            else
+                for (int v2 = (int)prevPosition.y; v2 >= curPosition.y; v2--)
+                {
+                    float i = (v2 - prevPosition.y) / transition.y;
+                    int h = (int)(prevPosition.x + i * transition.x);
+                    drawBrush(h, v2);
+                }
+        }
+        else
+        {
+            drawBrush((int)curPosition.x, (int)curPosition.y);
+        }
+        // Uploads the edits to the GPU without rebuilding mipmaps; it runs even when the flag
+        // blocks drawing.
+        sr.sprite.texture.Apply(false);
+    }
+    private void drawBrush(int x, int y)
+    {
+        if (MHelper.instance.flagDrawAtPhoto)
+        {
+            int r = (int)(brushSize * .5f);
+            int startx = Mathf.Min(Mathf.Max(x-r,0),bTex.width);
+            int starty = Mathf.Min(Mathf.Max(y-r,0),bTex.height);
+            // Width is the part of the 2r box right of startx, cut at the texture edge; x=10 and
+            // r=25 give startx 0, width 35 and u 15.
+            int width = Mathf.Min(Mathf.Min(brushSize,tex.width-startx),x-startx+r);
+            int height = Mathf.Min(Mathf.Min(brushSize,tex.height-starty),y-starty+r);
+            int u = startx-x+r;
+            int v = starty-y+r;
+
+            if(width >0 && height > 0)
+            {
+                // Every entry is overwritten below, so the brush colours go unused, but the same
+                // block must still lie inside bTex.
+                c = bTex.GetPixels(startx, starty, width, height);
+                curr = tex.GetPixels(startx,starty, width, height);
+                int k,m;
+                for (int i = 0; i < height; i++)
+                {
+                    for (int j = 0; j < width; j++)
+                    {
+                        k = i+v;
+                        m = j+u;
+                        // (m-r)² + (k-r)² > r² written out: outside the circle keeps the picture,
+                        // inside turns black.
+                        if(m*m + k*k -2*r*(k+m) + r*r>0){
+                            c[i * width + j] = curr[i * width + j];
+                        }
+                        else{
+                            c[i * width + j] = new Color(0, 0, 0);
+                        }
+                    }
+                }
+                tex.SetPixels(startx, starty, width, height, c);
+            }
+            curr = null;
+            c = null;
+        }
+    }
+}
