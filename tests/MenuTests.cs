@@ -54,7 +54,7 @@ public class MenuTests : Scene
     }
 
     [Theory]
-    [InlineData(0, 6.5f)]   // inside the view: slides to xMax 5 plus 0.75 of its 2 units' width
+    [InlineData(0, 5.5f)]   // inside the view: slides to xMax 4 plus 0.75 of its 2 units' width
     [InlineData(8, 8)]      // already off the right edge: stays
     public void CategoryButtonSetsStateIconsAndClosesTheTool(float toolX, float expectedX)
     {
@@ -101,7 +101,7 @@ public class MenuTests : Scene
         Engine.Step(0.04f);
         Assert.Equal(0, panel.transform.localPosition.x);
         Engine.Step(0.02f);
-        Assert.Equal(-40, panel.transform.localPosition.x, 4);
+        Assert.Equal(-32, panel.transform.localPosition.x, 4);
     }
 
     [Theory]
@@ -162,12 +162,12 @@ public class MenuTests : Scene
         Assert.False(button.sound.GetComponent<AudioSource>().isPlaying);
         Assert.Equal(6, helper.step);
         Engine.Step(0.5f);
-        Assert.Equal(10, content.transform.position.x, 4);
+        Assert.Equal(8, content.transform.position.x, 4);
 
         Mouse(button.gameObject, "OnMouseDown", 0, 0);
         Mouse(button.gameObject, "OnMouseUp", 0, 0);
         Engine.Step(0.5f);
         Assert.Equal(6, helper.step);
-        Assert.Equal(10, content.transform.position.x, 4);
+        Assert.Equal(8, content.transform.position.x, 4);
     }
 }

@@ -4,7 +4,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test starts a new scene as the game's would hold it: a camera showing world x and y from
-// -5 to 5 on a 1000 by 1000 pixel screen, so world (x, y) is screen pixel (100x + 500, 100y + 500).
+// -4 to 4 on a 1024 by 1024 pixel screen, so world (x, y) is screen pixel (128x + 512, 128y + 512).
 public class Scene
 {
     protected MHelper helper;
@@ -12,9 +12,9 @@ public class Scene
     public Scene()
     {
         Engine.Clear();
-        Screen.width = Screen.height = 1000;
+        Screen.width = Screen.height = 1024;
         GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
-        camera.AddComponent<Camera>();
+        camera.AddComponent<Camera>().orthographicSize = 4;
         GameObject app = new GameObject("App");
         app.AddComponent<MApplication>();
         helper = app.AddComponent<MHelper>();
@@ -37,7 +37,7 @@ public class Scene
     // The mouse at a world point, one message, then one frame, as the engine delivers it.
     protected static void Mouse(GameObject target, string message, float x, float y)
     {
-        Input.mousePosition = new Vector3(x * 100 + 500, y * 100 + 500, 0);
+        Input.mousePosition = new Vector3(x * 128 + 512, y * 128 + 512, 0);
         target.SendMessage(message);
         Engine.Step(0.02f);
     }
