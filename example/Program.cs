@@ -90,17 +90,19 @@ while ((line = Console.ReadLine()) != null)
 {
     string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
     if (words.Length == 0) { continue; }
+    string message = words[0] == "press" ? "OnMouseDown" : words[0] == "drag" ? "OnMouseDrag" : words[0] == "release" ? "OnMouseUp" : null;
     if (words[0] == "wait")
     {
         for (float left = float.Parse(words[1]); left > 0; left -= Frame) { Engine.Step(Frame); }
     }
+    else if (message == null) { Console.WriteLine("unknown command " + words[0]); continue; }
     else if (words[0] == "press" && GameObject.Find(words[1]) == null) { Console.WriteLine("no object " + words[1]); continue; }
     else
     {
         int at = words[0] == "press" ? 2 : 1;
         Input.mousePosition = new Vector3(float.Parse(words[at]), float.Parse(words[at + 1]), 0);
         if (words[0] == "press") { held = GameObject.Find(words[1]); }
-        held?.SendMessage(words[0] == "press" ? "OnMouseDown" : words[0] == "drag" ? "OnMouseDrag" : "OnMouseUp");
+        held?.SendMessage(message);
         if (words[0] == "release") { held = null; }
         Engine.Step(Frame);
     }
