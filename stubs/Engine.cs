@@ -2,6 +2,7 @@
 // engine, which is not to be had here, but the members that the game's scripts call, doing that
 // work plainly. Engine.Step is the host's frame; Engine.Clear empties the scene.
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -184,7 +185,7 @@ namespace UnityEngine
             List<MonoBehaviour> scripts = new List<MonoBehaviour>();
             foreach (GameObject go in GameObject.scene.ToArray())
             {
-                if (go.activeInHierarchy) { scripts.AddRange(go.components.FindAll(c => c is MonoBehaviour).ConvertAll(c => (MonoBehaviour)c)); }
+                if (go.activeInHierarchy) { scripts.AddRange(go.components.OfType<MonoBehaviour>()); }
             }
             foreach (MonoBehaviour script in scripts)
             {
