@@ -22,7 +22,7 @@ helper.step = 4;   // the scene opens at the foam; the mask follows at step 5
 GameObject back = Make("Back", 0, 0);
 GameObject fons = new GameObject("fons");
 for (int i = 1; i <= 3; i++) { Make(i.ToString(), -7 + i, 4.5f, fons).AddComponent<ChangeBack>(); }
-Make("hair", 0, 2);
+GameObject hair = Make("hair", 0, 2);
 GameObject hairs = new GameObject("hairs");
 MSound up = Sound("up"), down = Sound("down"), wow = Sound("wow");
 for (int i = 1; i <= 3; i++)
@@ -43,7 +43,8 @@ GameObject menu = Make("menu", 0, 0, content);
 menu.transform.localScale = new Vector3(0.5f, 1, 1);
 ChangePosition panel = Make("panel", 0, 0, menu).AddComponent<ChangePosition>();
 panel.menu = menu.GetComponent<MSprite>();
-Make("towel", -3, 1).AddComponent<Drag>();
+GameObject towel = Make("towel", -3, 1);
+towel.AddComponent<Drag>();
 
 // The pictures to wash, paint and foam, 200 pixels (2 units) square along the bottom.
 GameObject head = new GameObject("head");
@@ -96,12 +97,12 @@ while ((line = Console.ReadLine()) != null)
         for (float left = float.Parse(words[1]); left > 0; left -= Frame) { Engine.Step(Frame); }
     }
     else if (message == null) { Console.WriteLine("unknown command " + words[0]); continue; }
-    else if (words[0] == "press" && GameObject.Find(words[1]) == null) { Console.WriteLine("no object " + words[1]); continue; }
     else
     {
+        if (words[0] == "press") { held = GameObject.Find(words[1]); }
+        if (words[0] == "press" && held == null) { Console.WriteLine("no object " + words[1]); continue; }
         int at = words[0] == "press" ? 2 : 1;
         Input.mousePosition = new Vector3(float.Parse(words[at]), float.Parse(words[at + 1]), 0);
-        if (words[0] == "press") { held = GameObject.Find(words[1]); }
         held?.SendMessage(message);
         if (words[0] == "release") { held = null; }
         Engine.Step(Frame);
@@ -123,9 +124,9 @@ string Status()
     return string.Format("step {0} fon {1} hair {2} state {3} flagPanel {4} | Back {5} | hair {6} sounds {7} | tool.x {8:F2} icons {9} {10}"
         + " | Content.x {11:F2} panel.x {12:F2} | towel {13} brush {14} mask {15} shower {16} | pena {17} kaplya {18}{19} | changed{20}",
         helper.step, helper.fon, helper.hair, helper.state, helper.flagPanel, back.GetComponent<MSprite>().src,
-        GameObject.Find("hair").GetComponent<MSprite>().src, Playing(down) + Playing(up) + Playing(wow) + wow.GetComponent<AudioSource>().clip?.name,
+        hair.GetComponent<MSprite>().src, Playing(down) + Playing(up) + Playing(wow) + wow.GetComponent<AudioSource>().clip?.name,
         tool.transform.position.x, icons[0].src, icons[1].src, content.transform.position.x, panel.transform.position.x,
-        GameObject.Find("towel").transform.position, brushTool.tool.transform.position, maskTool.tool.transform.position,
+        towel.transform.position, brushTool.tool.transform.position, maskTool.tool.transform.position,
         body.shower.active ? "on" : "off", GameObject.FindGameObjectsWithTag("pena").Length,
         drops.Length, drops.Length > 0 ? " first at " + drops[0].transform.position : "", changed);
 }
