@@ -196,8 +196,8 @@ public class Clear : MonoBehaviour {
         // bs is half the brush. The block is clipped to the texture, and sizex and sizey drop to 0
         // or below when the stamp lies fully outside.
         int bs = (int)(this.brushSize * 0.5f);
-        int startx = Mathf.Min(Mathf.Max(x - bs, 0), bTex.width);
-        int starty = Mathf.Min(Mathf.Max(y - bs, 0), bTex.height);
+        int startx = Mathf.Min(Mathf.Max(x - bs, 0), tex.width);
+        int starty = Mathf.Min(Mathf.Max(y - bs, 0), tex.height);
         int sizex = Mathf.Min(Mathf.Min(brushSize, tex.width - startx), x - startx + bs);
         int sizey = Mathf.Min(Mathf.Min(brushSize, tex.height - starty), y - starty + bs);
 
@@ -208,8 +208,8 @@ public class Clear : MonoBehaviour {
 
         if (sizex > 0 && sizey > 0)
         {
-            // The brush texture is read at the same pixel coordinates as the target.
-            c = bTex.GetPixels(startx, starty, sizex, sizey);
+            // Every entry is set below, so the block needs no brush texture.
+            c = new Color[sizex * sizey];
             curr = tex.GetPixels(startx, starty, sizex, sizey);
             int newj,newi;
             for (int i = 0; i < sizey; i++) 

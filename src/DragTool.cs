@@ -53,6 +53,7 @@ public class DragTool : MonoBehaviour
             if(sound!=null){sound.stop();}
             tool.transform.position = oldPos;
             renderer.enabled = true;
+            transform.GetChild(0).gameObject.SetActive(true);
             // Releasing mask_tool at step 5 moves to step 6 and calls left on Content. This
             // happens once, since step is no longer 5 afterwards.
             if (renderer.name == "mask_tool" && MHelper.instance.step == 5) 

@@ -148,8 +148,8 @@ public class DrawPhoto : MonoBehaviour
         if (MHelper.instance.flagDrawAtPhoto)
         {
             int r = (int)(brushSize * .5f);
-            int startx = Mathf.Min(Mathf.Max(x-r,0),bTex.width);
-            int starty = Mathf.Min(Mathf.Max(y-r,0),bTex.height);
+            int startx = Mathf.Min(Mathf.Max(x-r,0),tex.width);
+            int starty = Mathf.Min(Mathf.Max(y-r,0),tex.height);
             // Width is the part of the 2r box right of startx, cut at the texture edge; x=10 and
             // r=25 give startx 0, width 35 and u 15.
             int width = Mathf.Min(Mathf.Min(brushSize,tex.width-startx),x-startx+r);
@@ -159,9 +159,8 @@ public class DrawPhoto : MonoBehaviour
 
             if(width >0 && height > 0)
             {
-                // Every entry is overwritten below, so the brush colours go unused, but the same
-                // block must still lie inside bTex.
-                c = bTex.GetPixels(startx, starty, width, height);
+                // Every entry is set below, so the brush colours go unused.
+                c = new Color[width * height];
                 curr = tex.GetPixels(startx,starty, width, height);
                 int k,m;
                 for (int i = 0; i < height; i++)

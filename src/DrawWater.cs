@@ -151,8 +151,8 @@ public class DrawWater : MonoBehaviour
         int r = (int)(brushSize * .5f);
         // Clamping at 0 lets a brush over the left or bottom edge draw only its inside part; u and
         // v then give where the block starts within the brush box.
-        int startx = Mathf.Min(Mathf.Max(x-r,0),bTex.width);
-        int starty = Mathf.Min(Mathf.Max(y-r,0),bTex.height);
+        int startx = Mathf.Min(Mathf.Max(x-r,0),tex.width);
+        int starty = Mathf.Min(Mathf.Max(y-r,0),tex.height);
         int width = Mathf.Min(Mathf.Min(brushSize,tex.width-startx),x-startx+r);
         int height = Mathf.Min(Mathf.Min(brushSize,tex.height-starty),y-starty+r);
         int u = startx-x+r;
@@ -160,7 +160,7 @@ public class DrawWater : MonoBehaviour
 
         if(width >0 && height > 0)
         {
-            c = bTex.GetPixels(startx, starty, width, height);
+            c = new Color[width * height];
             curr = tex.GetPixels(startx,starty, width, height);
             int k,m;
             for (int i = 0; i < height; i++)

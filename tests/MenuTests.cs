@@ -142,6 +142,7 @@ public class MenuTests : Scene
         Mouse(button.gameObject, "OnMouseUp", 1, 2);
         AssertAt(new Vector3(3, 0, 0), tool);
         Assert.True(button.renderer.enabled);
+        Assert.True(icon.activeSelf);
     }
 
     [Fact]

@@ -4,13 +4,14 @@ using Xunit;
 
 // The brushes work on a 200 by 200 red photo at the world's origin, 100 pixels a world unit.
 // The pointer is put on pixels whose world places are exact in binary (multiples of 12.5 pixels). The brush texture is a gradient, each pixel its own
-// colour, and every brush is 50 pixels across.
+// colour, and every brush is 50 pixels across. The brushes that only erase or blacken get a brush
+// texture smaller than the photo, or none.
 public class SpaTests : Scene
 {
     static readonly Color Red = new Color(1, 0, 0, 1);
     static readonly Color Transparent = new Color(0, 0, 0, 0);
     Texture2D photo;
-    SpriteRenderer photoRenderer, brush;
+    SpriteRenderer photoRenderer, brush, small;
 
     public SpaTests()
     {
@@ -21,6 +22,7 @@ public class SpaTests : Scene
         photo.SetPixels(0, 0, 200, 200, Fill((x, y) => Red));
         brush = Sprite("brush", 200, 200).GetComponent<SpriteRenderer>();
         brush.sprite.texture.SetPixels(0, 0, 200, 200, Fill(Gradient));
+        small = Sprite("small brush", 50, 50).GetComponent<SpriteRenderer>();
     }
 
     static Color Gradient(int x, int y) { return new Color(x / 255f, y / 255f, 0, 1); }
@@ -71,7 +73,7 @@ public class SpaTests : Scene
     {
         Clear sponge = new GameObject("sponge").AddComponent<Clear>();
         sponge.sr = photoRenderer;
-        sponge.brushTexture = brush;
+        sponge.brushTexture = small;
         Point[] points = { MakePoint(1, 1), MakePoint(-1, 2) };
         Engine.Step(0);
 
@@ -95,7 +97,6 @@ public class SpaTests : Scene
     {
         Clear sponge = new GameObject("sponge").AddComponent<Clear>();
         sponge.sr = photoRenderer;
-        sponge.brushTexture = brush;
         Engine.Step(0);
 
         Click(sponge, -50, 100);
@@ -141,7 +142,7 @@ public class SpaTests : Scene
     {
         DrawPhoto pencil = new GameObject("pencil").AddComponent<DrawPhoto>();
         pencil.sr = photoRenderer;
-        pencil.brushTexture = brush;
+        pencil.brushTexture = small;
         Engine.Step(0);
 
         Click(pencil, 100, 100);
@@ -156,7 +157,7 @@ public class SpaTests : Scene
     {
         DrawWater shower = new GameObject("shower").AddComponent<DrawWater>();
         shower.sr = photoRenderer;
-        shower.brushTexture = brush;
+        shower.brushTexture = small;
         Engine.Step(0);
 
         Click(shower, 175, 50);
