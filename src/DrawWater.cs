@@ -61,28 +61,28 @@ public class DrawWater : MonoBehaviour
     void OnMouseDown()
     {
         //记录鼠标左键按下时的坐标
-        Vector3 v = MouseToGameObject(Input.mousePosition,sr,tex);
-        curPosition.x = v.x;
-        curPosition.y = v.y;
+        Vector3 mouse = MouseToGameObject(Input.mousePosition,sr,tex);
+        curPosition.x = mouse.x;
+        curPosition.y = mouse.y;
 
-        prevPosition.x = v.x;
-        prevPosition.y = v.y;
+        prevPosition.x = mouse.x;
+        prevPosition.y = mouse.y;
 
     }
 
     private Vector3 MouseToGameObject(Vector3 mouse, SpriteRenderer sr, Texture2D tx)
     {
-        Vector3 a = Camera.main.ScreenToWorldPoint(mouse);
+        Vector3 mousePos = Camera.main.ScreenToWorldPoint(mouse);
 
-        a = sr.transform.worldToLocalMatrix.MultiplyPoint(a);
+        mousePos = sr.transform.worldToLocalMatrix.MultiplyPoint(mousePos);
 
-        a.z = 0;
+        mousePos.z = 0;
 
-        a.x *= 100;
-        a.y *= 100;
-        a.x += tx.width*.5f;
-        a.y += tx.height*.5f;
-        return a;
+        mousePos.x *= 100;
+        mousePos.y *= 100;
+        mousePos.x += tx.width*.5f;
+        mousePos.y += tx.height*.5f;
+        return mousePos;
     }
 
     void OnMouseUp()
@@ -92,9 +92,9 @@ public class DrawWater : MonoBehaviour
 
     void OnMouseDrag()
     {
-        Vector3 v = MouseToGameObject(Input.mousePosition, sr, tex);
-        curPosition.x = v.x;
-        curPosition.y = v.y;
+        Vector3 mouse = MouseToGameObject(Input.mousePosition, sr, tex);
+        curPosition.x = mouse.x;
+        curPosition.y = mouse.y;
         transition = curPosition - prevPosition;
         if (transition.magnitude > delta)
         {
@@ -108,32 +108,32 @@ public class DrawWater : MonoBehaviour
         {
             if (Mathf.Abs(transition.x) > Mathf.Abs(transition.y))
                 if (prevPosition.x < curPosition.x)
-                    for (int v1 = (int)prevPosition.x; v1 <= curPosition.x; v1++)
+                    for (int i = (int)prevPosition.x; i <= curPosition.x; i++)
                     {
-                        float i = (v1 - prevPosition.x) / transition.x;
-                        int h = (int)(prevPosition.y + i * transition.y);
-                        drawBrush(v1, h);
+                        float alpha = (i - prevPosition.x) / transition.x;
+                        int yp = (int)(prevPosition.y + alpha * transition.y);
+                        drawBrush(i, yp);
                     }
                 else
-                    for (int v1 = (int)prevPosition.x; v1 >= curPosition.x; v1--)
+                    for (int i = (int)prevPosition.x; i >= curPosition.x; i--)
                     {
-                        float i = (v1 - prevPosition.x) / transition.x;
-                        int h = (int)(prevPosition.y + i * transition.y);
-                        drawBrush(v1, h);
+                        float alpha = (i - prevPosition.x) / transition.x;
+                        int yp = (int)(prevPosition.y + alpha * transition.y);
+                        drawBrush(i, yp);
                     }
             else if (prevPosition.y < curPosition.y)
-                for (int v2 = (int)prevPosition.y; v2 <= curPosition.y; v2++)
+                for (int j = (int)prevPosition.y; j <= curPosition.y; j++)
                 {
-                    float i = (v2 - prevPosition.y) / transition.y;
-                    int h = (int)(prevPosition.x + i * transition.x);
-                    drawBrush(h, v2);
+                    float alpha = (j - prevPosition.y) / transition.y;
+                    int xp = (int)(prevPosition.x + alpha * transition.x);
+                    drawBrush(xp, j);
                 }
             else
-                for (int v2 = (int)prevPosition.y; v2 >= curPosition.y; v2--)
+                for (int j = (int)prevPosition.y; j >= curPosition.y; j--)
                 {
-                    float i = (v2 - prevPosition.y) / transition.y;
-                    int h = (int)(prevPosition.x + i * transition.x);
-                    drawBrush(h, v2);
+                    float alpha = (j - prevPosition.y) / transition.y;
+                    int xp = (int)(prevPosition.x + alpha * transition.x);
+                    drawBrush(xp, j);
                 }
         }
         else
