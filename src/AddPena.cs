@@ -42,7 +42,7 @@ public class AddPena : MonoBehaviour {
             
             GameObject go = new GameObject("pena");
             go.transform.position = pos;
-            SpriteRenderer renderer = go.AddComponent<SpriteRenderer>();
+            go.AddComponent<SpriteRenderer>();
             MSprite ms = go.AddComponent<MSprite>();
             ms.src = "img/result_bubbles";
             go.tag = "pena";

@@ -69,7 +69,6 @@ public class Clear : MonoBehaviour {
     Vector3 MouseToGameObject(Vector3 mouse, SpriteRenderer sr, Texture2D tx)
     {
         Vector3 mousePos = Camera.main.ScreenToWorldPoint(mouse);
-        Transform obj = sr.gameObject.transform;
         mousePos = sr.transform.worldToLocalMatrix.MultiplyPoint(mousePos);//позиции мышки на нашу текстуру
         mousePos.z = 0;
 
@@ -95,7 +94,7 @@ public class Clear : MonoBehaviour {
         foreach (GameObject g in GameObject.FindGameObjectsWithTag("point"))
         {
             GameObject go = new GameObject("kaplya");
-            SpriteRenderer renderer = go.AddComponent<SpriteRenderer>();
+            go.AddComponent<SpriteRenderer>();
             MSprite ms = go.AddComponent<MSprite>();
             ms.src = "img/pm_spa/pm_spa/water/kaplya";
             BoxCollider2D bx = go.AddComponent<BoxCollider2D>();

@@ -50,7 +50,6 @@ public class Draw : MonoBehaviour
     Vector3 MouseToGameObject(Vector3 mouse, SpriteRenderer sr, Texture2D tx)
     {
         Vector3 mousePos = Camera.main.ScreenToWorldPoint(mouse);
-        Transform obj = sr.gameObject.transform;
         mousePos = sr.transform.worldToLocalMatrix.MultiplyPoint(mousePos);//позиции мышки на нашу текстуру
         mousePos.z = 0;
 
